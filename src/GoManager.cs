@@ -56,6 +56,7 @@ public class GoManager : MonoBehaviour
         pedestrianList = GameObject.Find("PedestrianList").transform;
         InitCeratePedestrian();
         ShowBanner();
+        DelayedShowBanner();
     }
     void Update()
     {

@@ -101,6 +101,7 @@ public class Pedestrian_Control : MonoBehaviour {
 
 
         } else {
+            navAgent.enabled = false;
             // Followers stop within 1.3 units of the leader. Otherwise they step 0.11 units per
             // frame, so speed depends on frame rate: 60 fps gives 6.6 units per second.
             if (Vector3.Distance(transform.position, lead_Transform.position) < 1.3f) {
