@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using LitJson;
 using UnityEngine;
 using Xunit;
@@ -42,10 +41,12 @@ public class GameTests
 
     Save Saved() => JsonMapper.ToObject<Save>(File.ReadAllText(saveFile));
 
-    Pedestrian_Control PedestrianAhead()
+    Vector3 AheadOfPlayer => player.position + player.forward * 0.8f;
+
+    Pedestrian_Control PedestrianAt(Vector3 position)
     {
         GameObject pedestrian = UnityEngine.Object.Instantiate(Resources.Load("Pedestrian") as GameObject);
-        pedestrian.transform.position = player.position + player.forward * 0.8f;
+        pedestrian.transform.position = position;
         return pedestrian.GetComponent<Pedestrian_Control>();
     }
 
@@ -194,7 +195,7 @@ public class GameTests
     public void PlayerRecruitsAFreePedestrian()
     {
         Do("right", "start", "joystick 90", "wait 1");
-        Pedestrian_Control pedestrian = PedestrianAhead();
+        Pedestrian_Control pedestrian = PedestrianAt(AheadOfPlayer);
         int count = playerCs.takeCount;
         Do("wait 0.1");
         Assert.Equal(count + 1, playerCs.takeCount);
@@ -214,19 +215,18 @@ public class GameTests
     public void RecruitRules()
     {
         Do("settings", "shake off", "close", "start", "joystick 90", "wait 1");
-        Pedestrian_Control follower = PedestrianAhead();
+        Pedestrian_Control follower = PedestrianAt(AheadOfPlayer);
         Do("wait 1");
         int count = playerCs.takeCount;
-        follower.transform.position = player.position + player.forward * 0.8f;
+        follower.transform.position = AheadOfPlayer;
         Do("wait 0.1");
         Assert.Equal(count, playerCs.takeCount);
 
         Do("wait 1");
-        GameObject free = UnityEngine.Object.Instantiate(Resources.Load("Pedestrian") as GameObject);
-        free.transform.position = follower.transform.position - player.forward * 0.8f;
+        Pedestrian_Control free = PedestrianAt(follower.transform.position - player.forward * 0.8f);
         Do("wait 0.1");
         Assert.Equal(count + 1, playerCs.takeCount);
-        Assert.Equal(player, free.GetComponent<Pedestrian_Control>().lead_Transform);
+        Assert.Equal(player, free.lead_Transform);
         Assert.Equal(0, Printed("vibrate"));
     }
 
