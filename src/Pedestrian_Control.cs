@@ -18,7 +18,7 @@ public class Pedestrian_Control : MonoBehaviour {
     [HideInInspector]
     public Material pedestrianMaterial;
 
-    private float MoveSpeed = 0.11f;
+    private float MoveSpeed = 6.6f;
 
 
 
@@ -102,18 +102,18 @@ public class Pedestrian_Control : MonoBehaviour {
 
         } else {
             navAgent.enabled = false;
-            // Followers stop within 1.3 units of the leader. Otherwise they step 0.11 units per
-            // frame, so speed depends on frame rate: 60 fps gives 6.6 units per second.
+            // Followers stop within 1.3 units of the leader. Otherwise they move 6.6 units per
+            // second, as fast as the player.
             if (Vector3.Distance(transform.position, lead_Transform.position) < 1.3f) {
                 MoveSpeed = 0;
             } else {
-                MoveSpeed = 0.11f;
+                MoveSpeed = 6.6f;
             }
 
             // The target keeps this character's own height, so it turns only around the vertical
             // axis.
             transform.LookAt(new Vector3(lead_Transform.position.x, transform.position.y, lead_Transform.position.z));
-            transform.Translate(transform.forward * MoveSpeed, Space.World);
+            transform.Translate(transform.forward * MoveSpeed * Time.deltaTime, Space.World);
 
         }
 

@@ -50,7 +50,7 @@ public class Player_Control : MonoBehaviour {
         if (StartPanel._instance.isStartGame) {
             // moveSpeed stays 0 until PlayerPrepare runs, so the player stands still just after
             // the game starts.
-            transform.Translate(transform.forward * moveSpeed, Space.World);
+            transform.Translate(transform.forward * moveSpeed * Time.deltaTime, Space.World);
         }
     }
 
@@ -133,7 +133,7 @@ public class Player_Control : MonoBehaviour {
         // PalyerStart.
         GetComponent<CapsuleCollider>().isTrigger = false;
         rig.useGravity = true;
-        moveSpeed = 0.11f;
+        moveSpeed = 6.6f;
 
     }
 

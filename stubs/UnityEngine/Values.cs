@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's value types and helpers: Vector3, Color, Random, Debug,
-// Application and Handheld (the device's vibration).
+// Time, Application and Handheld (the device's vibration).
 using System;
 using System.IO;
 
@@ -68,6 +68,12 @@ namespace UnityEngine
         }
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+    }
+
+    public static class Time
+    {
+        // Frames are 1/60 of a game second apart.
+        public static float deltaTime => 1f / 60;
     }
 
     public static class Application
