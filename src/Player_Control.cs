@@ -97,7 +97,7 @@ public class Player_Control : MonoBehaviour {
     /// <summary>
     /// A recruit's type becomes PLAYER, so touching it again does nothing.
     /// </summary>
-    void Conclude(Transform o) {
+    void Recruit(Transform o) {
         if (o.tag.Equals("Pedestrian") && o.GetComponent<Pedestrian_Control>().characterType == CharacterType.PEDESTRIAN) {
 
             AudioManager._instance.InfectMusic_Play();
@@ -123,7 +123,7 @@ public class Player_Control : MonoBehaviour {
 
     void OnCollisionEnter(Collision o) {
 
-        Conclude(o.transform);
+        Recruit(o.transform);
     }
 
 
