@@ -55,14 +55,14 @@ public class Player_Control : MonoBehaviour {
     }
 
     void PerspectiveBuliding() {
-        RaycastHit outValue;
+        RaycastHit hit;
         // The ray starts behind the camera, mirrored away from RayPoint, and points through
         // RayPoint. Example: camera (0,10,-10) and RayPoint (0,1,0) give the origin (0,19,-20).
-        if (Physics.Raycast(Camera.main.transform.position + (Camera.main.transform.position - rayPoint.position), rayPoint.position - Camera.main.transform.position, out outValue, 100f) && outValue.transform.tag.Equals("Build")) {
+        if (Physics.Raycast(Camera.main.transform.position + (Camera.main.transform.position - rayPoint.position), rayPoint.position - Camera.main.transform.position, out hit, 100f) && hit.transform.tag.Equals("Build")) {
             if (rayGameObject != null) {
                 // A different building now blocks the view, so the previous one gets its material
                 // back before the new one is swapped.
-                if (rayGameObject != outValue.transform) {
+                if (rayGameObject != hit.transform) {
                     //壓屈姥議爺紫屈兆業⇧虜窮傑欺喘窟⇧罷扮栖側忽伏鷹富巖蛍議倖恭狛潮厚厘
                     Material material = Resources.Load<Material>("Material/" + beforeMaterialName);
                     rayGameObject.GetComponent<MeshRenderer>().material = material;
@@ -76,11 +76,11 @@ public class Player_Control : MonoBehaviour {
                 // An instance material name has a suffix after a space, such as "Wall (Instance)".
                 // The part before the first space must match an asset under Resources/Material. A
                 // name with no space makes Substring throw.
-                beforeMaterialName = outValue.transform.GetComponent<MeshRenderer>().material.name;
+                beforeMaterialName = hit.transform.GetComponent<MeshRenderer>().material.name;
                 int end = beforeMaterialName.IndexOf (' ', 0);
                 beforeMaterialName = beforeMaterialName.Substring(0, end);
-                outValue.transform.GetComponent<MeshRenderer>().material = doubleLucencyMaterial;
-                rayGameObject = outValue.transform;
+                hit.transform.GetComponent<MeshRenderer>().material = doubleLucencyMaterial;
+                rayGameObject = hit.transform;
             }
         } else {
             // Nothing blocks the view, so the saved material is restored.
