@@ -27,7 +27,9 @@ namespace UnityEngine
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static long frame;
 
-        static long Frames(float seconds) => (long)Math.Round(seconds * 60);
+        internal const int FramesPerSecond = 60;
+
+        static long Frames(float seconds) => (long)Math.Round(seconds * FramesPerSecond);
 
         public static void Run(float seconds)
         {

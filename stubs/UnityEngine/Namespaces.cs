@@ -33,14 +33,14 @@ namespace UnityEngine.AI
         {
             if (!enabled || destination == null) return;
             Vector3 way = destination.Value - transform.position;
-            if (way.magnitude <= speed / 60)
+            if (way.magnitude <= speed * Time.deltaTime)
             {
                 transform.position = destination.Value;
                 destination = null;
             }
             else
             {
-                transform.position += way.normalized * (speed / 60);
+                transform.position += way.normalized * (speed * Time.deltaTime);
             }
         }
     }

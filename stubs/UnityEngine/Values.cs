@@ -72,8 +72,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        // Frames are 1/60 of a game second apart.
-        public static float deltaTime => 1f / 60;
+        public static float deltaTime => 1f / Engine.FramesPerSecond;
     }
 
     public static class Application
